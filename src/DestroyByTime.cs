@@ -1,0 +1,14 @@
+/*
+ * Schedules this object's own destruction lifetime seconds after it starts.
+ */
+using UnityEngine;
+
+public class DestroyByTime : MonoBehaviour
+{
+	public float lifetime;
+
+	void Start ()
+	{
+		Destroy (gameObject, lifetime);
+	}
+}
