@@ -13,6 +13,7 @@ public class EnemyManager : MonoBehaviour
 	public Transform[] spawnPoints;	
 
 	void Start(){
+		InvokeRepeating ("Spawn", spawnTime, spawnTime);
 	}
 	
 	void Spawn ()

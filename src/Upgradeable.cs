@@ -22,3 +22,10 @@ public interface Weapon
 	float GetBaseDamage();
 	int GetBasePrice();
 }
+
+/// <summary>
+/// A weapon that can be upgraded.
+/// </summary>
+public interface WeaponUpgradeable : Weapon, Upgradeable
+{
+}
