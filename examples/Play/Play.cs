@@ -23,9 +23,10 @@ public static class Play
 				string[] key = words[i].Split ('=');
 				if (key[0] == "R")
 					Input.PressKey (KeyCode.R);
-				else if (key[0] == "Buy" && Level.shopPanel.activeSelf)
-					Level.station.BuyGun ();
-				else if (key[0] != "Buy")
+				else if (key[0] == "Buy") {
+					if (Level.shopPanel.activeSelf)
+						Level.station.BuyGun ();
+				} else
 					Input.SetAxis (key[0], key.Length > 1 ? float.Parse (key[1], CultureInfo.InvariantCulture) : 1f);
 			}
 			Engine.Run (int.Parse (words[0]));
