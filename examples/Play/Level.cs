@@ -144,11 +144,11 @@ public static class Level
 		return child;
 	}
 
-	static GameObject Trigger (GameObject go, float radius, string tag)
+	static GameObject Trigger (GameObject go, float radius, string tag, bool trigger = true)
 	{
 		SphereCollider collider = go.AddComponent<SphereCollider> ();
 		collider.radius = radius;
-		collider.isTrigger = true;
+		collider.isTrigger = trigger;
 		go.tag = tag;
 		return go;
 	}
@@ -156,8 +156,7 @@ public static class Level
 	static GameObject Body (GameObject go, float radius, bool trigger, string tag)
 	{
 		go.AddComponent<Rigidbody> ();
-		Trigger (go, radius, tag).GetComponent<SphereCollider> ().isTrigger = trigger;
-		return go;
+		return Trigger (go, radius, tag, trigger);
 	}
 
 	static BasicCannon Gun (string name, GameObject shot, float shotSpeed, float damage, float fireRate)
