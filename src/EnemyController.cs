@@ -1,6 +1,6 @@
 /*
  * Tracks an enemy's health. Each hit pushes the rigidbody by the projectile's velocity, subtracts
- * damage and returns true once health reaches zero or below.
+ * damage and returns true on the hit that takes health to zero or below.
  */
 using UnityEngine;
 
@@ -21,7 +21,7 @@ public class EnemyController : MonoBehaviour
 	public bool CauseDamage(GameObject gameObject){
 		rigidbody.AddForce(gameObject.rigidbody.velocity);
 		health -= 10;
-		if(health <= 0){
+		if(health <= 0 && health + 10 > 0){
 			return true;
 		}
 		return false;
@@ -30,7 +30,7 @@ public class EnemyController : MonoBehaviour
 	public bool CauseDamage(GameObject gameObject, WeaponFireDamage weaponFireDamage){
 		rigidbody.AddForce(gameObject.rigidbody.velocity);
 		health -= weaponFireDamage.GetDamage();
-		if(health <= 0){
+		if(health <= 0 && health + weaponFireDamage.GetDamage() > 0){
 			return true;
 		}
 		return false;

@@ -44,10 +44,10 @@ public class EnemySpawner : MonoBehaviour
 				for(int i = 0; i < numberEnemies; i++)
 				{
 					Vector3 diff = transform.position - player.transform.position;
-					// Four times the player-to-spawner vector, used as an absolute position: a
-					// spawner at (10,0,10) and a player at the origin give (40,0,40), and each
-					// later enemy sits 4 units further along Z.
-					Vector3 spawnPosition = diff*4;
+					// Four times the player-to-spawner vector from the player: a spawner at
+					// (10,0,10) and a player at the origin give (40,0,40), and each later enemy
+					// sits 4 units further along Z.
+					Vector3 spawnPosition = player.transform.position + diff*4;
 					Vector3 spawnPosition2 = spawnPosition + new Vector3(0,0,i * offset);
 					
 					GameObject newEnemy = Instantiate(enemy, spawnPosition2, transform.rotation) as GameObject;

@@ -16,9 +16,7 @@ public class Mover : MonoBehaviour {
 		if (target == null) {
 			rigidbody.velocity = transform.forward * speed;
 		} else {
-			// Scales the target's world position, not the direction to it, so the result depends
-			// on where the target sits relative to the origin.
-			rigidbody.velocity = target.position * speed;
+			rigidbody.velocity = (target.position - transform.position).normalized * speed;
 		}
 	}
 

@@ -57,6 +57,7 @@ public class PlayerController : MonoBehaviour {
 		}
 		
 		weapon = WeaponFactory.GetWeapon<BasicCannon>("DefaultCannon");
+		((Component) weapon).transform.parent = transform;
 	}
 
 	T GetController<T>(string tag) where T : Component
@@ -163,8 +164,9 @@ public class PlayerController : MonoBehaviour {
 	void UpdateDamage(float damage, Vector3 position) {
 		hullHealthCurrent -= damage;
 		hudController.SetHealth(hullHealthCurrent);
-		// Death triggers once per object because the object is destroyed in the same call.
-		if (hullHealthCurrent <= 0)
+		// Death triggers only on the hit that takes the hull to 0 or below, as Destroy waits for the
+		// end of the frame and later hits in that frame still arrive.
+		if (hullHealthCurrent <= 0 && hullHealthCurrent + damage > 0)
 		{
 			Instantiate(playerExplosion, position, Quaternion.identity);
 			gameController.Killed();
@@ -193,11 +195,12 @@ public class PlayerController : MonoBehaviour {
 		averageNormal /= (float) count;
 		relativeVelo /= (float) count;
 		
-		// Uses the other body's mass, so hitting something without a Rigidbody throws. A negative
-		// dot product gives negative damage, which heals.
-		float multiplier = Vector3.Dot (averageNormal, relativeVelo) * collision.rigidbody.mass ;
+		// Uses the other body's mass, or the ship's own against something without a Rigidbody. A
+		// negative dot product gives no damage.
+		float mass = collision.rigidbody != null ? collision.rigidbody.mass : rigidbody.mass;
+		float multiplier = Mathf.Max (0f, Vector3.Dot (averageNormal, relativeVelo)) * mass ;
 		
-		Debug.Log("coll: " + collision.relativeVelocity + " | " + collision.relativeVelocity.magnitude + " | " + collision.rigidbody.mass + " ||| " + averageNormal + " | " + relativeVelo + " | " + multiplier);
+		Debug.Log("coll: " + collision.relativeVelocity + " | " + collision.relativeVelocity.magnitude + " | " + mass + " ||| " + averageNormal + " | " + relativeVelo + " | " + multiplier);
 		
 		UpdateDamage (multiplier, contactPoint);
 

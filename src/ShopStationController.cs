@@ -35,6 +35,7 @@ public class ShopStationController : MonoBehaviour
 			
 			// Only weaponNames[0] is sold; an empty array throws here.
 			playerController.weapon2 = WeaponFactory.GetWeapon<MonoBehaviour>(weaponNames[0]);
+			((Component) playerController.weapon2).transform.parent = player.transform;
 			
 			Debug.Log("weap: " + playerController.weapon2);
 		}

@@ -1,6 +1,6 @@
 /*
- * Takes the DefaultCannon from WeaponFactory at start, then shoots it from shotSpawn after delay
- * seconds and every fireRate seconds.
+ * Takes the DefaultCannon from WeaponFactory at start, as a child so that it goes with this object,
+ * then shoots it from shotSpawn after delay seconds and every fireRate seconds.
  */
 using UnityEngine;
 
@@ -16,6 +16,7 @@ public class WeaponController : MonoBehaviour
 	void Start ()
 	{
 		weapon = WeaponFactory.GetWeapon<BasicCannon>("DefaultCannon");
+		((Component) weapon).transform.parent = transform;
 
 		InvokeRepeating ("Fire", delay, fireRate);
 	}

@@ -147,8 +147,25 @@ public class JobTests
 		Object.Destroy (enemy);
 		Engine.Run (1);
 
-		Kill ();
+		// A collider without a rigidbody counts the ship's own mass: 10 x 0.95 bleed x 1.
+		GameObject rock = new GameObject ("Rock");
+		rock.transform.position = new Vector3 (0f, 0f, 1f);
+		rock.AddComponent<SphereCollider> ();
+		Ship.rigidbody.velocity = new Vector3 (0f, 0f, 10f);
+		Engine.Run (1);
+		Assert.Equal (70.5f, Ship.hullHealthCurrent, 3);
+		Object.Destroy (rock);
+		Ship.rigidbody.velocity = Vector3.zero;
+		Engine.Run (1);
+
+		// Two bolts in one step take one life; the ship's cannon goes with it.
+		Ship.hullHealthCurrent = 5f;
+		FireAt (Player.transform.position);
+		FireAt (Player.transform.position);
+		int cannons = Count ("Untagged", "DefaultCannon(Clone)");
+		Engine.Run (10);
 		Assert.True (Player == null);
+		Assert.Equal (cannons - 1, Count ("Untagged", "DefaultCannon(Clone)"));
 		Assert.Equal (1, Count ("Untagged", "Explosion(Clone)"));
 		Assert.Equal ("Lives: 2", Hud.restartText.text);
 	}
@@ -223,10 +240,11 @@ public class JobTests
 		Assert.True (enemy.rigidbody.velocity.z < 0f);
 		Assert.Empty (GameObject.FindGameObjectsWithTag ("WeaponFire"));
 		Assert.Equal (1, Count ("Untagged", "HitExplosion(Clone)"));
-		// 25 health, 10 a bolt: the third kills.
+		// 25 health, 10 a bolt: the third kills, and a fourth in the same step scores nothing more.
 		FireAt (enemy.transform.position);
 		Engine.Run (10);
 		Assert.True (enemy != null);
+		FireAt (enemy.transform.position);
 		FireAt (enemy.transform.position);
 		Engine.Run (10);
 		Assert.True (enemy == null);
@@ -279,10 +297,10 @@ public class JobTests
 		Assert.True (wave[0].GetComponent<EnemyMover> ().aggressive);
 		Assert.Same (Player.transform, wave[0].GetComponent<EnemyMover> ().player);
 
-		// Trigger mode: the player's first entry spawns two at 4 x (spawner - player), given the player but calm.
+		// Trigger mode: the player's first entry spawns two at the player + 4 x (spawner - player), given the player but calm.
 		Player.transform.position = new Vector3 (17f, 0f, 0f);
 		Engine.Run (1);
-		GameObject[] ambush = System.Array.FindAll (Enemies (), g => g.transform.position.x == 12f);
+		GameObject[] ambush = System.Array.FindAll (Enemies (), g => g.transform.position.x == 29f);
 		Assert.Equal (2, ambush.Length);
 		Assert.Equal (4f, ambush[1].transform.position.z);
 		Assert.False (ambush[0].GetComponent<EnemyMover> ().aggressive);
@@ -352,6 +370,12 @@ public class JobTests
 		Engine.Run (50);
 		Assert.Equal (2, Count ("WeaponFire", "Bolt(Clone)"));
 		Near (new Vector3 (20f, 0f, 0f), GameObject.FindWithTag ("WeaponFire").rigidbody.velocity);
+
+		// The turret's cannon goes with it.
+		int cannons = Count ("Untagged", "DefaultCannon(Clone)");
+		Object.Destroy (Untagged ("Turret"));
+		Engine.Run (1);
+		Assert.Equal (cannons - 1, Count ("Untagged", "DefaultCannon(Clone)"));
 	}
 
 	[Fact]
@@ -361,10 +385,17 @@ public class JobTests
 		Near (new Vector3 (0f, 0f, -0.5f), asteroid.rigidbody.velocity);
 		Assert.True (asteroid.rigidbody.angularVelocity.magnitude > 0f);
 		GameObject bolt = Spawn (((BasicCannon) Ship.weapon).shot, new Vector3 (5f, 1f, 5f));
+		// A mover with a target heads for it.
+		Mover homing = Spawn (((BasicCannon) Ship.weapon).shot, new Vector3 (10f, 0f, 0f)).GetComponent<Mover> ();
+		homing.target = new GameObject ("Target").transform;
+		homing.target.position = new Vector3 (10f, 0f, 10f);
+		homing.speed = 20f;
 		Spawn (Ship.playerExplosion, Vector3.zero);
 		Spawn (Ship.hitExplosion, Vector3.zero);
 		Engine.Run (1);
 		Assert.Equal (0.8f, bolt.transform.position.y, 3);
+		Near (new Vector3 (0f, 0f, 20f), homing.rigidbody.velocity);
+		Object.Destroy (homing.gameObject);
 		Engine.Run (25);
 		Assert.Null (Untagged ("HitExplosion(Clone)"));
 		Assert.NotNull (Untagged ("Explosion(Clone)"));
