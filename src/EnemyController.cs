@@ -29,8 +29,9 @@ public class EnemyController : MonoBehaviour
 	
 	public bool CauseDamage(GameObject gameObject, WeaponFireDamage weaponFireDamage){
 		rigidbody.AddForce(gameObject.rigidbody.velocity);
-		health -= weaponFireDamage.GetDamage();
-		if(health <= 0 && health + weaponFireDamage.GetDamage() > 0){
+		float damage = weaponFireDamage.GetDamage();
+		health -= damage;
+		if(health <= 0 && health + damage > 0){
 			return true;
 		}
 		return false;
