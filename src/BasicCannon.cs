@@ -24,7 +24,7 @@ public class BasicCannon : MonoBehaviour, Upgradeable, Weapon, WeaponUpgradeable
 		{
 			nextFire = Time.time + fireRate;
 			GameObject clone = GameObject.Instantiate(shot, shotSpawn.position, shotSpawn.rotation) as GameObject;
-			Mover mover = (Mover) clone.GetComponent<Mover>();
+			Mover mover = clone.GetComponent<Mover>();
 			mover.speed = shotSpeed;
 			WeaponFireDamage fireDmg = clone.GetComponent<WeaponFireDamage>();
 			fireDmg.weapon = this;
@@ -56,7 +56,7 @@ public class BasicCannon : MonoBehaviour, Upgradeable, Weapon, WeaponUpgradeable
 			
 			}
 
-			Mover mover = (Mover) clone.GetComponent<Mover>();
+			Mover mover = clone.GetComponent<Mover>();
 			mover.speed = shotSpeed;
 			WeaponFireDamage fireDmg = clone.GetComponent<WeaponFireDamage>();
 			fireDmg.weapon = this;

@@ -23,7 +23,7 @@ public class Mover : MonoBehaviour {
 	IEnumerator EnableColliderLater() {
 		yield return new WaitForSeconds(0.14f);
 		Debug.Log ("enabling collider");
-		Collider c = (Collider) gameObject.GetComponent<Collider>();
+		Collider c = gameObject.GetComponent<Collider>();
 		c.enabled = true;
 	}
 

@@ -192,8 +192,8 @@ public class PlayerController : MonoBehaviour {
 		}
 		
 		// A collision with no contacts gives count 0 and NaN values here.
-		averageNormal /= (float) count;
-		relativeVelo /= (float) count;
+		averageNormal /= count;
+		relativeVelo /= count;
 		
 		// Uses the other body's mass, or the ship's own against something without a Rigidbody. A
 		// negative dot product gives no damage.
