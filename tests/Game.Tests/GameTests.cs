@@ -6,11 +6,11 @@ using Xunit;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 /// <summary>
-/// One test a job of ../shared/jobs.md, each playing level 0 of examples/Play from its first frame.
+/// Each test plays level 0 of examples/Play from its first frame.
 /// </summary>
-public class JobTests
+public class GameTests
 {
-	public JobTests ()
+	public GameTests ()
 	{
 		Engine.AddLevel (0, Level.Build);
 		Engine.Load (0);
@@ -83,7 +83,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J01_ShipFliesFacesItsCourseYawsAndHoldsThePlane ()
+	public void ShipFliesFacesItsCourseYawsAndHoldsThePlane ()
 	{
 		Input.SetAxis ("Horizontal", 1f);
 		Engine.Run (50);
@@ -115,7 +115,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J02_Fire1ShootsTheDefaultCannonAtItsRateAndFire2NeedsABoughtGun ()
+	public void Fire1ShootsTheDefaultCannonAtItsRateAndFire2NeedsABoughtGun ()
 	{
 		BasicCannon cannon = (BasicCannon) Ship.weapon;
 		Input.SetAxis ("Fire1", 1f);
@@ -130,7 +130,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J03_BoltsAndRammingHurtTheShipUntilItDies ()
+	public void BoltsAndRammingHurtTheShipUntilItDies ()
 	{
 		FireAt (Player.transform.position);
 		Engine.Run (10);
@@ -171,7 +171,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J04_ALostLifeShowsKilledThenTheShipRespawnsAndIsFollowed ()
+	public void ALostLifeShowsKilledThenTheShipRespawnsAndIsFollowed ()
 	{
 		GameObject enemy = Spawn (EnemyPrefab, new Vector3 (30f, 0f, 0f));
 		Level.shopPanel.SetActive (true);
@@ -190,7 +190,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J05_TheLastLifeEndsTheGameAndRReloadsTheLevel ()
+	public void TheLastLifeEndsTheGameAndRReloadsTheLevel ()
 	{
 		for (int life = 0; life < 3; life++) {
 			Kill ();
@@ -207,7 +207,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J06_ShootingTheAsteroidScores ()
+	public void ShootingTheAsteroidScores ()
 	{
 		Input.SetAxis ("Fire1", 1f);
 		Engine.Run (40);
@@ -215,7 +215,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J07_TheCameraKeepsItsOffsetAndIdlesWithoutATarget ()
+	public void TheCameraKeepsItsOffsetAndIdlesWithoutATarget ()
 	{
 		Vector3 offset = Camera.main.transform.position - Player.transform.position;
 		Input.SetAxis ("Horizontal", 1f);
@@ -231,7 +231,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J08_BoltsOnAnEnemysInternalsHurtAndAngerItUntilItDies ()
+	public void BoltsOnAnEnemysInternalsHurtAndAngerItUntilItDies ()
 	{
 		GameObject enemy = Spawn (EnemyPrefab, new Vector3 (15f, 0f, 15f));
 		FireAt (enemy.transform.position);
@@ -253,7 +253,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J09_TheAsteroidLetsIgnoredContactsPassAndDiesWithWhatElseHitsIt ()
+	public void TheAsteroidLetsIgnoredContactsPassAndDiesWithWhatElseHitsIt ()
 	{
 		GameObject asteroid = GameObject.FindWithTag ("Enemy");
 		GameObject enemy = Spawn (EnemyPrefab, asteroid.transform.position);
@@ -271,7 +271,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J10_ThePlayerInAnEnemysRangeAngersItAndItChases ()
+	public void ThePlayerInAnEnemysRangeAngersItAndItChases ()
 	{
 		GameObject enemy = Spawn (EnemyPrefab, new Vector3 (0f, 1f, 8.5f));
 		EnemyMover mover = enemy.GetComponent<EnemyMover> ();
@@ -286,7 +286,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J11_SpawnersSendWavesAndAmbushOnce ()
+	public void SpawnersSendWavesAndAmbushOnce ()
 	{
 		// Random mode: after startWait, an angry enemy within 5 of the spawner's x, after the player.
 		Engine.Run (250);
@@ -313,7 +313,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J12_TheManagerSpawnsBesideThePlayerEverySpawnTime ()
+	public void TheManagerSpawnsBesideThePlayerEverySpawnTime ()
 	{
 		Engine.Run (750);
 		GameObject spawned = System.Array.Find (Enemies (), g => g.transform.position == new Vector3 (20f, 0f, 20f));
@@ -325,7 +325,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J13_TheShopSellsTheSecondGunWhileThePlayerIsInside ()
+	public void TheShopSellsTheSecondGunWhileThePlayerIsInside ()
 	{
 		Player.transform.position = new Vector3 (-16f, 0f, 0f);
 		Engine.Run (1);
@@ -349,7 +349,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J14_TheStationLeadsItsShotsAtAMovingEnemyInItsRange ()
+	public void TheStationLeadsItsShotsAtAMovingEnemyInItsRange ()
 	{
 		// Aimed at where it was, a bolt at 20 would miss by the 4 units that the enemy moves.
 		GameObject enemy = Spawn (EnemyPrefab, new Vector3 (-25f, 0f, 12f));
@@ -359,7 +359,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J15_TheTurretFiresTheCannonAndLaunchesShotsOnItsTimers ()
+	public void TheTurretFiresTheCannonAndLaunchesShotsOnItsTimers ()
 	{
 		Engine.Run (50);
 		Assert.Equal (1, Count ("WeaponFire", "Bolt(Clone)"));
@@ -379,7 +379,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J16_PiecesMoveSpinScrollAndAreCleanedUp ()
+	public void PiecesMoveSpinScrollAndAreCleanedUp ()
 	{
 		GameObject asteroid = GameObject.FindWithTag ("Enemy");
 		Near (new Vector3 (0f, 0f, -0.5f), asteroid.rigidbody.velocity);
@@ -409,7 +409,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J17_TheHudShowsScoreLivesAndABarThatIsRedAt40AndBelow ()
+	public void TheHudShowsScoreLivesAndABarThatIsRedAt40AndBelow ()
 	{
 		Assert.Equal ("Score: 0", Hud.scoreText.text);
 		Assert.Equal ("Lives: 3", Hud.restartText.text);
@@ -425,7 +425,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J18_InterceptAimsWhereAShotMeetsAMovingTarget ()
+	public void InterceptAimsWhereAShotMeetsAMovingTarget ()
 	{
 		Vector3 aim = BasicCannon.FirstOrderIntercept (Vector3.zero, Vector3.zero, 2f, new Vector3 (10f, 0f, 0f), new Vector3 (0f, 0f, 1f));
 		Assert.Equal (5.77f, aim.z, 2);
@@ -444,7 +444,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J19_TheShipsCannonIsAnUpgradeableWeaponThatLogsItsLevel ()
+	public void TheShipsCannonIsAnUpgradeableWeaponThatLogsItsLevel ()
 	{
 		WeaponUpgradeable cannon = (WeaponUpgradeable) Ship.weapon;
 		Assert.Contains ("upgrade: Level2", Logged (() => cannon.Upgrade (UpgradeLevel.Level2)));
